@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Bools kept in PlayerPrefs as 1 or 0; an unset key reads false.
+/// </summary>
+public static class PlayerPrefsX
+{
+    public static bool GetBool(string key)
+    {
+        return PlayerPrefs.GetInt(key) == 1;
+    }
+
+    public static void SetBool(string key, bool value)
+    {
+        PlayerPrefs.SetInt(key, value ? 1 : 0);
+    }
+}

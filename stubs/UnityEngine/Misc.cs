@@ -1,0 +1,93 @@
+// Stand-in of Unity (not Unity itself): time, logging, saved preferences, input, cursor and GUI
+// events, written from the game's calls. The host sets the input state.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float timeScale = 1f;
+        public static float deltaTime { get; internal set; } = PlayerLoop.step;
+        public static float time { get; internal set; }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Console.WriteLine(message); }
+        public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
+        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+        public static void LogException(Exception exception) { Console.WriteLine(exception.GetType().Name + ": " + exception.Message); }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+    }
+
+    /// <summary>Kept in memory; an unset key reads 0.</summary>
+    public static class PlayerPrefs
+    {
+        private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        public static int GetInt(string key) { return values.TryGetValue(key, out object v) && v is int i ? i : 0; }
+        public static void SetInt(string key, int value) { values[key] = value; }
+        public static float GetFloat(string key) { return values.TryGetValue(key, out object v) && v is float f ? f : 0f; }
+        public static void SetFloat(string key, float value) { values[key] = value; }
+        public static void DeleteAll() { values.Clear(); }
+    }
+
+    public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, Pause, LeftShift, LeftControl, LeftAlt, Delete }
+
+    /// <summary>Buttons, keys and axes as the host sets them; a tap lasts one frame.</summary>
+    public static class Input
+    {
+        private static readonly HashSet<string> down = new HashSet<string>();
+        private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+
+        /// <summary>Host: holds a button or key (by name) down for the next frame.</summary>
+        public static void Tap(string name) { down.Add(name); }
+        public static void SetAxis(string name, float value) { axes[name] = value; }
+
+        public static bool GetButton(string name) { return down.Contains(name); }
+        public static bool GetButtonDown(string name) { return down.Contains(name); }
+        public static bool GetKey(KeyCode key) { return down.Contains(key.ToString()); }
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key.ToString()); }
+        public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
+
+        internal static void EndFrame() { down.Clear(); }
+    }
+
+    public enum CursorLockMode { None, Locked, Confined }
+
+    public static class Cursor
+    {
+        public static CursorLockMode lockState = CursorLockMode.None;
+        public static bool visible = true;
+    }
+
+    public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, KeyUp = 5, Repaint = 7 }
+
+    /// <summary>A GUI event; the host makes them and the player loop hands them to OnGUI.</summary>
+    public class Event
+    {
+        internal static Vector2 mouse;
+        private Vector2 _mousePosition;
+
+        public static Event current { get; internal set; }
+
+        public EventType type;
+        public int button;
+        public bool alt;
+        public bool control;
+        public char character;
+        public KeyCode keyCode;
+
+        public Vector2 mousePosition
+        {
+            get { return _mousePosition; }
+            set { _mousePosition = mouse = value; }
+        }
+
+        public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseDrag; } }
+        public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
+    }
+
+    public class GUIStyle { }
+}
