@@ -19,6 +19,7 @@ namespace Example
     public class Host
     {
         private string scene;
+        private bool suspended;
 
         /// <summary>A fresh start: empty save, the scenes registered, "Menu" loaded.</summary>
         public void Start()
@@ -34,8 +35,10 @@ namespace Example
             Frame();
         }
 
+        /// <summary>One frame, unless the application is paused (in the background).</summary>
         public void Frame()
         {
+            if (suspended) return;
             PlayerLoop.Frame();
             string active = SceneManager.GetActiveScene().name;
             if (active != scene) Console.WriteLine("scene: " + active);
@@ -67,7 +70,7 @@ namespace Example
                 if (words[0] == "wait") { Wait(Number(words[1])); return; }
                 Command(words, string.Join(" ", words.Skip(1)));
             }
-            catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+            catch (Exception e)
             {
                 Console.WriteLine("? " + e.Message);
                 return;
@@ -102,7 +105,10 @@ namespace Example
                 case "gui": Gui(words); break;
                 case "call": Call(Find(words[1]), words[2]); break;
                 case "ad": Advertisement.answer = (ShowResult)Enum.Parse(typeof(ShowResult), rest, true); break;
-                case "apppause": PlayerLoop.Broadcast("OnApplicationPause", rest == "on"); break;
+                case "apppause":
+                    suspended = rest == "on";
+                    PlayerLoop.Broadcast("OnApplicationPause", suspended);
+                    break;
                 case "show": Console.Write(Show(words.Length > 1 ? Find(rest) : null)); break;
                 default: throw new ArgumentException("unknown command " + words[0]);
             }
@@ -172,7 +178,7 @@ namespace Example
             foreach (Component c in t.GetComponents<Component>())
             {
                 if (c is Text label) text.AppendFormat(" text=\"{0}\"", label.text);
-                if (c is Image image && image.fillAmount < 1f) text.AppendFormat(" fill={0:0.00}", image.fillAmount);
+                if (c is Image image) text.AppendFormat(" fill={0:0.00}", image.fillAmount);
                 if (c is Image shown && !shown.enabled) text.Append(" hidden");
                 if (c is Toggle toggle) text.AppendFormat(" isOn={0}", toggle.isOn);
                 if (c is Slider slider) text.AppendFormat(" value={0:0.00}", slider.value);

@@ -7,15 +7,15 @@ public class GameplayWeaponsUI : MonoBehaviour
 
     private void Start()
     {
-        // Slots are filled in the order of GameData.weapons; the first unequipped weapon stops the
-        // loop, so later equipped weapons get no slot.
+        // Slots are filled in the order of GameData.weapons, one for each equipped weapon.
         Weapon[] weapons = Game.Get<GameData>().weapons;
+        int slot = 0;
         for (int i = 0; i < weapons.Length; i++)
         {
             if (!weapons[i].equipped)
-                return;
-            // _slots must hold at least as many entries as there are leading equipped weapons.
-            _slots[i].Set(weapons[i]);
+                continue;
+            // _slots must hold at least as many entries as there are equipped weapons.
+            _slots[slot++].Set(weapons[i]);
         }
     }
 }
