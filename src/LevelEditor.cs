@@ -114,6 +114,32 @@ public class LevelEditor : LevelEditorScene
     }
 
     /// <summary>
+    /// Takes each GUI event: Escape turns the tool on and off; while it is on, the keys change the
+    /// modes and the layer, the grid is drawn and a click acts at every brush position.
+    /// </summary>
+    private void OnGUI()
+    {
+        e = Event.current;
+        cameraComponent = Camera.main;
+        ActiveInput();
+        if (!_active)
+        {
+            return;
+        }
+
+        ClickActionInput();
+        PaintModeInput();
+        EditModeInput();
+        ChangeSelectedLayer();
+        DrawSceneGrid(cameraComponent);
+        DrawHandle();
+        for (int i = 0; i < brushPositions.Count; i++)
+        {
+            LeftClick(brushPositions[i]);
+        }
+    }
+
+    /// <summary>
     /// Logs the count of null cells for each chunk and the total over all chunks.
     /// </summary>
     public void Info()
@@ -450,7 +476,7 @@ public class LevelEditor : LevelEditorScene
     }
 	
     /// <summary>
-    /// The chunk is removed once its last cell is gone.
+    /// The chunk is removed, with its object, once its last cell is gone.
     /// </summary>
     private void Delete(Vector3 point)
     {
@@ -477,6 +503,7 @@ public class LevelEditor : LevelEditorScene
         }
 
         RemoveChunk(chunk);
+        DestroyImmediate(chunk.gameObject);
     }
 
     /// <summary>

@@ -41,6 +41,7 @@ public class LevelEditorChunk : HierarchyGroup {
 			return;
 		}
 		
+		go.transform.SetParent(this.transform);
 		cells.Add(new LevelEditorCell(at, go));
 	}
 
