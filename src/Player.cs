@@ -482,7 +482,11 @@ public class Player : EntityCharacterController
         if (isOn)
             _autoAimState = AutoAimState.Searching;
         else
+        {
+            // Hands the look back, as a cancel does, when the toggle is switched off mid-aim.
+            AutoAimReset();
             _autoAimState = AutoAimState.Disabled;
+        }
     }
     #endregion
 

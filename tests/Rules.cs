@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Example;
 using UnityEngine;
 using Xunit;
 
@@ -8,12 +7,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The rules the jobs rest on, each through the game's own classes.</summary>
-    public class Rules
+    public class Rules : Play
     {
-        private readonly Host host = new Host();
-
-        public Rules() { host.Start(); }
-
         [Fact]
         public void StateRunsEnterOnceThenUpdateAndConditionAndEnterAgainAfterExit()
         {
@@ -34,8 +29,8 @@ namespace Tests
         [Fact]
         public void EntityHitFiresHitEachTimeAndKilledOnceAndDeadIgnoresHealth()
         {
-            host.Run("load Level 2");
-            Entity entity = host.Find("Enemy 1").GetComponent<Entity>();
+            Run("load Level 2");
+            Entity entity = Find("Enemy 1").GetComponent<Entity>();
             int hits = 0, kills = 0;
             entity.onHit += () => hits++;
             entity.onKilled += () => kills++;
@@ -76,9 +71,8 @@ namespace Tests
         [Fact]
         public void WeaponSpendsAUseAShotWaitsItsCooldownAndCapsAddedUses()
         {
-            host.Run("load Level 2");
-            host.Run("click AutoAim");
-            Game.Get<Player>().rotation = Quaternion.Euler(0, 180, 0);
+            Run("load Level 2");
+            Run("drag RightJoystick 100 0", "wait 2", "release RightJoystick");
             WeaponScene pistol = Game.Get<Player>().activeWeapon;
             pistol.Action();
             pistol.Action();
