@@ -72,7 +72,8 @@ namespace Tests
         {
             Run("load Level 1", "wait 3");
             Assert.True(Player.entity.health < 100f);
-            Assert.Equal(new Vector3(-10, 0, 0), Enemy(2).transform.position);
+            Assert.Equal((true, false, true), (Find("Enemy 1").GetComponent<Animator>().GetBool("Attack"),
+                Find("Enemy 2").GetComponent<Animator>().GetBool("Attack"), Find("Enemy 2").GetComponent<Animator>().GetBool("Idle")));
             Run("load Level 2", "click AutoAim", "wait 2");
             Assert.Equal((100f, 35f), (Player.entity.health, Enemy(1).transform.position.z));
             Run("press Fire", "release Fire", "drag LeftJoystick 0 -100", "wait 1.2", "release LeftJoystick", "wait 2");

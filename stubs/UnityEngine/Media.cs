@@ -76,23 +76,15 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-        public Material() { }
-        public Material(Material source) { color = source.color; name = source.name; }
         public bool SetPass(int pass) { return true; }
     }
 
     public class Renderer : Component
     {
         private Material own;
-        public bool enabled = true;
-        public Material sharedMaterial;
 
-        /// <summary>This renderer's own copy of its material.</summary>
-        public Material material
-        {
-            get { return own ?? (own = sharedMaterial == null ? new Material() : new Material(sharedMaterial)); }
-            set { own = value; }
-        }
+        /// <summary>This renderer's own copy of its (blank) material.</summary>
+        public Material material { get { return own ?? (own = new Material()); } }
     }
 
     public class LineRenderer : Renderer

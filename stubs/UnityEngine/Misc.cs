@@ -33,23 +33,21 @@ namespace UnityEngine
         public static void DeleteAll() { values.Clear(); }
     }
 
-    public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, Pause, LeftShift, LeftControl, LeftAlt, Delete }
+    public enum KeyCode { None, Escape, Pause, LeftShift }
 
-    /// <summary>Buttons, keys and axes as the host sets them; a tap lasts one frame.</summary>
+    /// <summary>Buttons and keys as the host sets them, a tap lasting one frame; no axis moves (the game reads its joysticks).</summary>
     public static class Input
     {
         private static readonly HashSet<string> down = new HashSet<string>();
-        private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         /// <summary>Host: holds a button or key (by name) down for the next frame.</summary>
         public static void Tap(string name) { down.Add(name); }
-        public static void SetAxis(string name, float value) { axes[name] = value; }
 
         public static bool GetButton(string name) { return down.Contains(name); }
         public static bool GetButtonDown(string name) { return down.Contains(name); }
         public static bool GetKey(KeyCode key) { return down.Contains(key.ToString()); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key.ToString()); }
-        public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
+        public static float GetAxis(string name) { return 0f; }
 
         internal static void EndFrame() { down.Clear(); }
     }
