@@ -136,11 +136,13 @@ namespace UnityEngine
                 Collect(child.gameObject, includeInactive, found);
         }
 
-        /// <summary>Calls the named method on every script of this object that has one.</summary>
-        public void SendMessage(string methodName)
+        /// <summary>Calls the named method on every running script of this object that has one.</summary>
+        public void SendMessage(string methodName) { Message(methodName); }
+
+        internal void Message(string methodName, params object[] args)
         {
             foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour mb) PlayerLoop.Send(mb, methodName);
+                if (c is MonoBehaviour mb && PlayerLoop.Runs(mb)) PlayerLoop.Send(mb, methodName, args);
         }
     }
 

@@ -123,14 +123,9 @@ namespace UnityEngine
 
         private static void Notify(string message, Collider a, Collider b)
         {
-            if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) Send(a, message, b);
-            if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) Send(b, message, a);
-        }
-
-        private static void Send(Collider target, string message, Collider other)
-        {
-            foreach (Component c in target.gameObject.components.ToArray())
-                if (c is MonoBehaviour mb && PlayerLoop.Runs(mb)) PlayerLoop.Send(mb, message, other);
+            // Checked again before the second: the first object's handler may deactivate either side.
+            if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) a.gameObject.Message(message, b);
+            if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) b.gameObject.Message(message, a);
         }
     }
 

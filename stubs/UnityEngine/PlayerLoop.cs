@@ -84,8 +84,7 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 if (go.activeInHierarchy) Activate(go, false);
-                List<GameObject> all = new List<GameObject>();
-                go.GetComponentsInChildren<Transform>(true).ToList().ForEach(t => all.Add(t.gameObject));
+                List<GameObject> all = go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToList();
                 foreach (GameObject g in all)
                     foreach (Component c in g.components.ToArray())
                         if (c is MonoBehaviour mb && mb.awoken) Send(mb, "OnDestroy");
