@@ -21,12 +21,11 @@ namespace Example
         private string scene;
         private bool suspended;
 
-        /// <summary>A fresh start: empty save, the scenes registered, "Menu" loaded.</summary>
+        /// <summary>A start: the save kept, the scenes registered, "Menu" loaded.</summary>
         public void Start()
         {
             PlayerLoop.Reset();
             Game.Objects.Clear();
-            PlayerPrefs.DeleteAll();
             Advertisement.answer = ShowResult.Finished;
             Cursor.lockState = CursorLockMode.None;
             Cursor.visible = true;

@@ -108,6 +108,8 @@ public class GameplayPanelUI : FadePanelUI
 
                 level.Continue();
                 SetActive(false);
+                GameplayUI ui = Game.Get<GameplayUI>();
+                ui.mainUI.Open();
                 break;
         }
     }

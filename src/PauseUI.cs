@@ -38,9 +38,13 @@ public class PauseUI : GameplayPanelUI
 
     private void Update()
     {
-        // The Pause key only closes the panel here; opening it happens elsewhere.
+        // The Pause key closes the panel and brings the main panel back, as Resume does; opening
+        // it happens elsewhere.
         if(Input.GetKeyDown(KeyCode.Pause))
+        {
             gameObject.SetActive(false);
+            Game.Get<GameplayUI>().mainUI.Open();
+        }
     }
 
     private void OnMusicValueChanged(float value)

@@ -136,8 +136,10 @@ namespace Tests
             Run("wait 0.1");
             Assert.Equal(("3/3", 30f), (Text("EnemiesText"), Enemy(1).health));
             Player.entity.Kill();
-            Run("click Continue");
-            Assert.Equal((false, 100f, false), (Active("DeadUI"), Player.entity.health, Game.pause));
+            Run("ad skipped", "click Continue");
+            Assert.Equal((true, 0f, true), (Active("DeadUI"), Player.entity.health, Game.pause));
+            Run("ad finished", "click Continue");
+            Assert.Equal((false, 100f, false, true), (Active("DeadUI"), Player.entity.health, Game.pause, Active("Pause")));
             Player.entity.Kill();
             Run("click Weapons", "wait 0.5");
             Assert.Equal(("Weapons", false), (Scene, Game.pause));
@@ -153,7 +155,7 @@ namespace Tests
             Run("click Resume");
             Assert.Equal((false, true), (Game.pause, Active("MainUI")));
             Run("click Pause", "key Pause");
-            Assert.Equal((false, false), (Game.pause, Active("PauseUI")));
+            Assert.Equal((false, false, true), (Game.pause, Active("PauseUI"), Active("Pause")));
         }
     }
 }

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs 1, 2, 3, 4, 15 and 17: start, menu, level select, shop, end screen, app pause.</summary>
+    /// <summary>Jobs 1, 2, 3, 4, 15, 17 and 18: start, menu, level select, shop, end screen, app pause, saved progress.</summary>
     public class Menus : Play
     {
         private AudioSource Music { get { return Find("MusicPoints").GetComponentInChildren<AudioSource>(); } }
@@ -76,6 +76,19 @@ namespace Tests
             Data.SetLevel(1, true);
             Run("click Continue", "wait 0.5");
             Assert.Equal("Level 2", Scene);
+        }
+
+        [Fact]
+        public void FirstStartGivesTheFirstLevelAndWeaponAndTheNextStartFindsTheProgress()
+        {
+            GameData data = Game.Get<GameData>();
+            Assert.Equal((0, 1f, 1f, true, false), (Data.points, Data.music, Data.sfx, Data.GetLevel(0), Data.GetLevel(1)));
+            Assert.Equal((true, false, false), (data.weapons[0].equipped, data.weapons[1].equipped, data.weapons[2].equipped));
+            Run("load Weapons", "wait 0.3", "click Video", "click Button#2");
+            PlayerPrefs.path = save;
+            host.Start();
+            Run("load Weapons");
+            Assert.Equal(("50", "$10", false), (Text("Points"), Text("Text"), Active("Text#2")));
         }
 
         [Fact]

@@ -4,12 +4,19 @@ using UnityEngine.UI;
 
 namespace Tests
 {
-    /// <summary>A fresh game through the example host, with short ways to type and read.</summary>
-    public abstract class Play
+    /// <summary>A fresh game over an empty save of its own through the example host, with short ways to type and read.</summary>
+    public abstract class Play : System.IDisposable
     {
         protected readonly Host host = new Host();
+        protected readonly string save = System.IO.Path.GetTempFileName();
 
-        protected Play() { host.Start(); }
+        protected Play()
+        {
+            PlayerPrefs.path = save;
+            host.Start();
+        }
+
+        public void Dispose() { System.IO.File.Delete(save); }
 
         protected void Run(params string[] lines)
         {

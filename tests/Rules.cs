@@ -56,19 +56,6 @@ namespace Tests
         }
 
         [Fact]
-        public void FirstStartUnlocksOnlyTheFirstLevelAndWeaponAndInitializesOnce()
-        {
-            GameData data = Game.Get<GameData>();
-            Assert.Equal((0, 1f, 1f), (Data.points, Data.music, Data.sfx));
-            Assert.Equal((true, false), (Data.GetLevel(0), Data.GetLevel(1)));
-            Assert.Equal((true, false, false), (data.weapons[0].equipped, data.weapons[1].equipped, data.weapons[2].equipped));
-            Data.points = 40;
-            Data.SetLevel(1, true);
-            Data.Initialize(data);
-            Assert.Equal((40, true), (Data.points, Data.GetLevel(1)));
-        }
-
-        [Fact]
         public void WeaponSpendsAUseAShotWaitsItsCooldownAndCapsAddedUses()
         {
             Run("load Level 2");

@@ -2,6 +2,9 @@
 // events, written from the game's calls. The host sets the input state.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -14,23 +17,58 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) { Console.WriteLine(message); }
         public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.WriteLine(exception.GetType().Name + ": " + exception.Message); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
     }
 
-    /// <summary>Kept in memory; an unset key reads 0.</summary>
+    /// <summary>
+    /// Kept in a file in the user's application-data folder: read at the first call, written when a
+    /// value is set; an unset key reads 0.
+    /// </summary>
     public static class PlayerPrefs
     {
-        private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        private static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "PlayerPrefs");
+        private static Dictionary<string, object> values;
 
-        public static int GetInt(string key) { return values.TryGetValue(key, out object v) && v is int i ? i : 0; }
-        public static void SetInt(string key, int value) { values[key] = value; }
-        public static float GetFloat(string key) { return values.TryGetValue(key, out object v) && v is float f ? f : 0f; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
-        public static void DeleteAll() { values.Clear(); }
+        /// <summary>Host: the save's file; setting it reads that file at the next call.</summary>
+        public static string path
+        {
+            get { return file; }
+            set { file = value; values = null; }
+        }
+
+        public static int GetInt(string key) { return Values.TryGetValue(key, out object v) && v is int i ? i : 0; }
+        public static void SetInt(string key, int value) { Set(key, value); }
+        public static float GetFloat(string key) { return Values.TryGetValue(key, out object v) && v is float f ? f : 0f; }
+        public static void SetFloat(string key, float value) { Set(key, value); }
+
+        /// <summary>One line a key: name, "i" or "f", value.</summary>
+        private static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (values != null) return values;
+                values = new Dictionary<string, object>();
+                if (!File.Exists(file)) return values;
+                foreach (string line in File.ReadAllLines(file))
+                {
+                    string[] parts = line.Split('\t');
+                    if (parts.Length != 3) continue;
+                    if (parts[1] == "i") values[parts[0]] = int.Parse(parts[2], CultureInfo.InvariantCulture);
+                    else values[parts[0]] = float.Parse(parts[2], CultureInfo.InvariantCulture);
+                }
+                return values;
+            }
+        }
+
+        private static void Set(string key, object value)
+        {
+            Values[key] = value;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
+            File.WriteAllLines(file, values.Select(pair => pair.Key + "\t" + (pair.Value is int ? "i" : "f") + "\t" + ((IFormattable)pair.Value).ToString(null, CultureInfo.InvariantCulture)));
+        }
     }
 
     public enum KeyCode { None, Escape, Pause, LeftShift }
