@@ -177,8 +177,7 @@ namespace Example
             foreach (Component c in t.GetComponents<Component>())
             {
                 if (c is Text label) text.AppendFormat(" text=\"{0}\"", label.text);
-                if (c is Image image) text.AppendFormat(" fill={0:0.00}", image.fillAmount);
-                if (c is Image shown && !shown.enabled) text.Append(" hidden");
+                if (c is Image image) text.AppendFormat(" fill={0:0.00}{1}", image.fillAmount, image.enabled ? "" : " hidden");
                 if (c is Toggle toggle) text.AppendFormat(" isOn={0}", toggle.isOn);
                 if (c is Slider slider) text.AppendFormat(" value={0:0.00}", slider.value);
                 if (c is Selectable selectable && !selectable.interactable) text.Append(" interactable=False");

@@ -127,6 +127,7 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>Each running script, checked as it is reached, so a script stopped by an earlier one is skipped.</summary>
         private static IEnumerable<MonoBehaviour> Behaviours()
         {
             foreach (GameObject go in objects.ToArray())
@@ -137,8 +138,7 @@ namespace UnityEngine
         /// <summary>Sends a message to every running script, as OnApplicationPause and OnGUI are sent.</summary>
         public static void Broadcast(string name, params object[] args)
         {
-            foreach (MonoBehaviour mb in Behaviours())
-                if (Runs(mb)) Send(mb, name, args);
+            foreach (MonoBehaviour mb in Behaviours()) Send(mb, name, args);
         }
 
         /// <summary>Sends a GUI event through OnGUI, as Unity does for each event.</summary>
@@ -155,13 +155,13 @@ namespace UnityEngine
             Time.deltaTime = step * Time.timeScale;
             Time.time += Time.deltaTime;
             foreach (MonoBehaviour mb in Behaviours())
-                if (!mb.started && Runs(mb))
+                if (!mb.started)
                 {
                     mb.started = true;
                     Send(mb, "Start");
                 }
             foreach (MonoBehaviour mb in Behaviours())
-                if (mb.started && Runs(mb)) Send(mb, "Update");
+                if (mb.started) Send(mb, "Update");
             foreach (AsyncOperation operation in operations.ToArray())
                 if (operation.Tick()) operations.Remove(operation);
             foreach (Coroutine coroutine in coroutines.ToArray())
@@ -174,7 +174,7 @@ namespace UnityEngine
             foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>()) source.Tick();
             Physics.UpdateTriggers();
             foreach (MonoBehaviour mb in Behaviours())
-                if (mb.started && Runs(mb)) Send(mb, "LateUpdate");
+                if (mb.started) Send(mb, "LateUpdate");
             SendGUI(new Event { type = EventType.Repaint, mousePosition = Event.mouse });
             Input.EndFrame();
             while (destroyQueue.Count > 0)
