@@ -29,7 +29,7 @@ namespace UnityEngine
     /// </summary>
     public static class PlayerPrefs
     {
-        private static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "PlayerPrefs");
+        private static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "PlayerPrefs");
         private static Dictionary<string, object> values;
 
         /// <summary>Host: the save's file; setting it reads that file at the next call.</summary>
