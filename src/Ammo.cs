@@ -8,6 +8,7 @@ public class Ammo : Item
 	private void OnTriggerEnter(Collider other)
 	{
 		Player player = other.GetComponent<Player>();
+		if (null == player) return;
 		GameplayUI gameplayUI = Game.Get<GameplayUI>();
 		// Every equipped weapon gets the full amount, not only the active one.
 		WeaponScene[] weapons = player.equippedWeapons.ToArray();

@@ -50,11 +50,11 @@ public class ButtonUI : EntityGameObject, IPointerEnterHandler, IPointerExitHand
     }
 
     /// <summary>
-    /// Repeats every frame while held, so a held fire button keeps firing.
+    /// Repeats every frame while held and interactable, so a held fire button keeps firing.
     /// </summary>
     void Update()
     {
-        if (false == press)
+        if (false == press || false == interactable)
             return;
 
         if (null != onPress)

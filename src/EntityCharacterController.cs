@@ -56,7 +56,7 @@ public class EntityCharacterController : EntityTransform
     {
         if (grounded)
         {
-            move.y -= -1f * Time.deltaTime;
+            move.y -= 1f * Time.deltaTime;
         }
         else if (_characterController.velocity.y > 0)
         {

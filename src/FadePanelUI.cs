@@ -35,20 +35,24 @@ public class FadePanelUI : EntityGameObject
         private FadePanelUI target;
 
         private FadePanelUI owener;
+        // One delegate kept for both Bind and Unbind: each use of Close boxes a new copy of the
+        // struct, which removal would never match.
+        private OnClick close;
 
         public void Initialize(FadePanelUI owener)
         {
             this.owener = owener;
+            close = Close;
         }
 
         public void Bind()
         {
-            button.onClick += Close;
+            button.onClick += close;
         }
 
         public void Unbind()
         {
-            button.onClick -= Close;
+            button.onClick -= close;
         }
 
         public void Close()

@@ -17,5 +17,8 @@ public class GameplayWeaponsUI : MonoBehaviour
             // _slots must hold at least as many entries as there are equipped weapons.
             _slots[slot++].Set(weapons[i]);
         }
+        // Slots left over get no weapon, which disables them.
+        while (slot < _slots.Length)
+            _slots[slot++].Set(null);
     }
 }

@@ -8,6 +8,7 @@ public class Health : Item
 	private void OnTriggerEnter(Collider other)
 	{
 		Player player = other.GetComponent<Player>();
+		if (null == player) return;
 		GameplayUI gameplayUI = Game.Get<GameplayUI>();
 		Entity entity = player.entity;
 		

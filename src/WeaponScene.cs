@@ -66,8 +66,8 @@ public class WeaponScene : EntityTransform
 
     public void Action()
     {
-        // The listener fires before the checks, so it also hears about attempts with no uses left
-        // or during cooldown.
+        // The listener fires before the checks too, so it also hears about attempts with no uses
+        // left or during cooldown.
         if (onUsageChanged != null) onUsageChanged(_usages);
         if (_usages == 0) return;
         if (_cooldown > 0f) return;
@@ -78,6 +78,8 @@ public class WeaponScene : EntityTransform
             case WeaponType.Handgun: FirearmAction(); break;
             case WeaponType.Assault: FirearmAction(); break;
         }
+        // Told again after the use, so the listener ends on the count that is left.
+        if (onUsageChanged != null) onUsageChanged(_usages);
 
         // Cooldown, animation and sound only follow an attack that passed both checks.
         _cooldown = _weapon.attackRate;

@@ -19,13 +19,14 @@ namespace Tests
             Run("click Slot 2");
             Assert.Equal("Rifle", Player.activeWeapon.weapon.name);
             Run("click Slot 3");
-            Assert.Equal("Rifle", Player.activeWeapon.weapon.name);
+            Assert.Equal(("Rifle", false), (Player.activeWeapon.weapon.name, Find("Slot 3").GetComponent<Toggle>().interactable));
         }
 
         [Fact]
         public void JoysticksWalkRelativeToFacingTurnAndJumpWithGravity()
         {
             Run("load Level 2", "click AutoAim");
+            for (int i = 0; i < 40; i++) { Run("wait 0.05"); Assert.True(Player.grounded); }
             float head = Find("Head").transform.localPosition.y;
             Run("drag LeftJoystick 0 100", "wait 0.45");
             Assert.NotEqual(head, Find("Head").transform.localPosition.y, 3);
@@ -49,8 +50,8 @@ namespace Tests
             Assert.Equal(Color.red, Find("Body").GetComponent<Renderer>().material.color);
             Assert.Equal(20, Find("MuzzleFlash").GetComponent<ParticleSystem>().particleCount);
             Assert.False(Active("AmmoVideo"));
-            Run("press Fire", "wait 5", "release Fire");
-            Assert.Equal("0", Text("AmmoText"));
+            Run("press Fire", "wait 3", "release Fire", "wait 0.3", "press Fire", "release Fire");
+            Assert.Equal(("0", true), (Text("AmmoText"), Active("AmmoVideo")));
             Run("click AmmoVideo");
             Assert.Equal("12", Text("AmmoText"));
             Assert.False(Game.pause);
@@ -156,6 +157,8 @@ namespace Tests
             Assert.Equal((false, true), (Game.pause, Active("MainUI")));
             Run("click Pause", "key Pause");
             Assert.Equal((false, false, true), (Game.pause, Active("PauseUI"), Active("Pause")));
+            Run("click Pause");
+            Assert.Single(Find("Resume").GetComponent<ButtonUI>().onClick.GetInvocationList());
         }
     }
 }
