@@ -22,7 +22,7 @@ public class Ammo : Item
 		SetActive(false);
 		
 		// Recorded so a level restart can respawn this pickup.
-		LevelScene sceneScene = Game.Get<LevelScene>();
-		sceneScene.AddItem(this);
+		LevelScene levelScene = Game.Get<LevelScene>();
+		levelScene.AddItem(this);
 	}
 }

@@ -32,7 +32,7 @@ public class Entity : MonoBehaviour
     /// <summary>
     /// _maxHealth must be non-zero; 30 of 120 gives 0.25.
     /// </summary>
-    public float healthNormilized
+    public float healthNormalized
     {
         get
         {

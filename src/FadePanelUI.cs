@@ -34,14 +34,14 @@ public class FadePanelUI : EntityGameObject
         [SerializeField]
         private FadePanelUI target;
 
-        private FadePanelUI owener;
+        private FadePanelUI owner;
         // One delegate kept for both Bind and Unbind: each use of Close boxes a new copy of the
         // struct, which removal would never match.
         private OnClick close;
 
-        public void Initialize(FadePanelUI owener)
+        public void Initialize(FadePanelUI owner)
         {
-            this.owener = owener;
+            this.owner = owner;
             close = Close;
         }
 
@@ -58,9 +58,9 @@ public class FadePanelUI : EntityGameObject
         public void Close()
         {
             if (fadeClose)
-                owener.Close();
+                owner.Close();
             else
-                owener.CloseInternal();
+                owner.CloseInternal();
 
             if (null == target)
                 return;

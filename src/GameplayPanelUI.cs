@@ -92,11 +92,11 @@ public class GameplayPanelUI : FadePanelUI
     {
         // Shows a rewarded video; the level continues only after it finishes.
         UnityEngine.Advertisements.ShowOptions show=new UnityEngine.Advertisements.ShowOptions();
-        show.resultCallback = ContinureReward;
+        show.resultCallback = ContinueReward;
         UnityEngine.Advertisements.Advertisement.Show("rewardedVideo",show);
     }
 
-    private void ContinureReward(UnityEngine.Advertisements.ShowResult result)
+    private void ContinueReward(UnityEngine.Advertisements.ShowResult result)
     {
         // A skipped or failed ad leaves the panel open and the level unchanged.
         switch (result)

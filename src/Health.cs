@@ -14,11 +14,11 @@ public class Health : Item
 		
 		// The UI receives the new values along with the amount picked up.
 		entity.AddHealth(_amount);
-		gameplayUI.SetHealth(entity.healthNormilized, entity.health, _amount);
+		gameplayUI.SetHealth(entity.healthNormalized, entity.health, _amount);
 		SetActive(false);
 		
 		// Recorded so a level restart reactivates this pickup.
-		LevelScene sceneScene = Game.Get<LevelScene>();
-		sceneScene.AddItem(this);
+		LevelScene levelScene = Game.Get<LevelScene>();
+		levelScene.AddItem(this);
 	}
 }

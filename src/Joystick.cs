@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler
 {
     private Vector3 offset;
-    private Vector3 spBottom;
+    private Vector3 bottomStart;
 
     [SerializeField] float distance;
     [SerializeField] float treshold;
@@ -71,7 +71,7 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 
     public virtual void OnPointerUp(PointerEventData data)
     {
-        bottom.position = spBottom;
+        bottom.position = bottomStart;
         top.localPosition = Vector3.zero;
         UpdateValue(top.localPosition);
     }
@@ -99,7 +99,7 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
     public void Initialize()
     {
         Axis = Vector3.zero;
-        spBottom = bottom.transform.position;
+        bottomStart = bottom.transform.position;
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 public class LevelScene : MonoBehaviour
 {
 	private delegate void Restart();
-	private LevelScene.Restart resert;
+	private Restart restart;
 	private GameplayUI gameplayUI;
 
 	[Header("Enemies")]

@@ -196,7 +196,7 @@ public class Player : EntityCharacterController
     {
         entity.Initialize();
 
-        gameplayUI.SetHealth(_entity.healthNormilized, _entity.health);
+        gameplayUI.SetHealth(_entity.healthNormalized, _entity.health);
 
         if (grounded)
             return;
@@ -244,7 +244,7 @@ public class Player : EntityCharacterController
     private void EntityStart()
     {
         gameplayUI = Game.Get<GameplayUI>();
-        gameplayUI.SetHealth(_entity.healthNormilized, _entity.health);
+        gameplayUI.SetHealth(_entity.healthNormalized, _entity.health);
     }
 
     private void EntityEnabled()
@@ -261,7 +261,7 @@ public class Player : EntityCharacterController
 
     private void OnHit()
     {
-        gameplayUI.SetHealth(_entity.healthNormilized, _entity.health);
+        gameplayUI.SetHealth(_entity.healthNormalized, _entity.health);
     }
 
     private void OnKilled()
@@ -330,7 +330,7 @@ public class Player : EntityCharacterController
         for (int i = 0; i < _equippedWeapons.Count; i++)
             _equippedWeapons[i].Initialize();
 
-        gameplayUI.SetHealth(_entity.healthNormilized, _entity.health);
+        gameplayUI.SetHealth(_entity.healthNormalized, _entity.health);
         gameplayUI.SetAmmo(_activeWeapon.usages);
     }
     #endregion
@@ -369,7 +369,7 @@ public class Player : EntityCharacterController
         _mouseLook.LookRotation(transform, _camera.transform, _rightAxis, 0);
     }
 
-    private float righAxisAbs { get { return Mathf.Abs(_rightAxis); } }
+    private float rightAxisAbs { get { return Mathf.Abs(_rightAxis); } }
     #endregion
 
     #region Target
@@ -450,7 +450,7 @@ public class Player : EntityCharacterController
             _autoAimState = AutoAimState.Reseting;
 
         // Horizontal look input stronger than 0.9 cancels auto-aim and switches the toggle off.
-        if (righAxisAbs > 0.9f)
+        if (rightAxisAbs > 0.9f)
             _autoAimState = AutoAimState.Canceled;
     }
 
@@ -546,9 +546,9 @@ public class Player : EntityCharacterController
         _activeWeapon = weaponScene;
         // The subscription moves with the active weapon; UnsetWeapon removes it from the previous
         // one, so only one weapon drives the ammo ad.
-        _activeWeapon.onUsageChanged += OnWeaponUsagedChanged;
+        _activeWeapon.onUsageChanged += OnWeaponUsageChanged;
         _activeWeapon.SetActive(true);
-        OnWeaponUsagedChanged(_activeWeapon.usages);
+        OnWeaponUsageChanged(_activeWeapon.usages);
         gameplayUI.SetAmmo(_activeWeapon.usages);
     }
 
@@ -557,11 +557,11 @@ public class Player : EntityCharacterController
         if (null == _activeWeapon)
             return;
 
-        _activeWeapon.onUsageChanged -= OnWeaponUsagedChanged;
+        _activeWeapon.onUsageChanged -= OnWeaponUsageChanged;
         _activeWeapon.SetActive(false);
     }
 
-    private void OnWeaponUsagedChanged(int usages)
+    private void OnWeaponUsageChanged(int usages)
     {
         // The ammo ad is shown only while the active weapon has no usages left.
         gameplayUI.SetActiveAmmoAd(usages == 0);
