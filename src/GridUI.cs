@@ -70,7 +70,7 @@ public class GridUI : EntityTransform
     {
         RectTransform child = null;
 
-        float count = 0f;
+        int count = 0;
         // This local shadows the rows field: it counts only the rows in use, e.g. 5 children with
         // 4 columns gives 2.
         float rows = Mathf.CeilToInt(childCount / (float)columns);
@@ -81,7 +81,7 @@ public class GridUI : EntityTransform
                 // Stops once every child has been placed, partway through the last row.
                 if(count > childCount - 1) { return;}
 
-                child = GetChild((int)count) as RectTransform;
+                child = GetChild(count) as RectTransform;
 
                 // Rows grow downward, so y is negative; spacing shrinks the size but not the
                 // position.

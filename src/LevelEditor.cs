@@ -275,7 +275,6 @@ public class LevelEditor : LevelEditorScene
 
     private void AddCellAll(LevelEditorChunk chunk, Vector3 position, GameObject go)
     {
-        int childs = go.transform.childCount;
         chunk.Add(position, go);
     }
 

@@ -74,7 +74,7 @@ public class WeaponScene : EntityTransform
 
         switch (_weapon.type)
         {
-            case WeaponType.Melee: MeeleAction(); break;
+            case WeaponType.Melee: MeleeAction(); break;
             case WeaponType.Handgun: FirearmAction(); break;
             case WeaponType.Assault: FirearmAction(); break;
         }
@@ -90,7 +90,7 @@ public class WeaponScene : EntityTransform
         AudioSystem.PlaySFXOneShot(_muzzle.position, _weapon.clip);
     }
 
-    private void MeeleAction()
+    private void MeleeAction()
     {
         for (int i = 0; i < _weapon.maxHits; i++)
         {
@@ -130,7 +130,7 @@ public class WeaponScene : EntityTransform
 
         RaycastHit hit;
         // Trigger colliders are skipped, so only solid colliders stop the shot.
-        if (Physics.Raycast(ray, out hit, _weapon.distance, (int)_weapon.mask, QueryTriggerInteraction.Ignore))
+        if (Physics.Raycast(ray, out hit, _weapon.distance, _weapon.mask, QueryTriggerInteraction.Ignore))
         {
             Entity entity = hit.collider.GetComponent<Entity>();
             if (entity) entity.Hit(_weapon.attack);

@@ -43,7 +43,7 @@ public class WeaponSlot : MonoBehaviour
         }
         else
         {
-            _button.GetComponentInChildren<Text>().text = string.Format("Equip");
+            _button.GetComponentInChildren<Text>().text = "Equip";
             // An equipped weapon hides the button.
             _button.SetActive(!weapon.equipped);
             _button.onClick = Equip;
